@@ -1,0 +1,59 @@
+using UnityEngine;
+
+/// <summary>
+/// Plays a sound on each player event. If there is no Run_Player on the same object, no sounds are
+/// hooked up.
+/// </summary>
+public class Run_PlayerAudio : MonoBehaviour {
+    public AudioClip jumpAudio;
+    public AudioClip donwAudio;
+    public AudioClip onGroundAudio;
+    public AudioClip laneChangeAudio;
+    public AudioClip hitAudio;
+
+    private Run_Player player;
+
+	void Start () {
+
+        player = GetComponent<Run_Player>();
+
+        // Subscribing in Start means events raised earlier, before Start runs, produce no sound.
+        if (player != null)
+        {
+            player.onJump += OnJump;
+            player.onDown += OnDown;
+            player.onGrounded += OnGround;
+            player.onLaneChangeStart += OnLaneChange;
+            player.onHit += OnHit;
+        }
+    }
+	
+	void Update () {
+	
+	}
+
+    void OnJump()
+    {
+        AudionManger.inter.Play(jumpAudio, false, false, 0f);
+    }
+
+    void OnDown()
+    {
+        AudionManger.inter.Play(donwAudio, false, false, 0f);
+    }
+
+    void OnGround()
+    {
+        AudionManger.inter.Play(onGroundAudio, false, false, 0f);
+    }
+
+    void OnLaneChange()
+    {
+        AudionManger.inter.Play(laneChangeAudio, false, false, 0f);
+    }
+
+    void OnHit(Vector3 hitPosition)
+    {
+        AudionManger.inter.Play(hitAudio, false, false, 0f);
+    }
+}
