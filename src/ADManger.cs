@@ -102,7 +102,7 @@ public class ADManger : MonoBehaviour {
 	void OnLevelWasLoaded(){
 		
 		if(banner1 == null ){
-			
+			banner1 = GoogleMobileAd.CreateAdBanner(TextAnchor.LowerCenter, GADBannerSize.BANNER);
 		}
 	}
 	

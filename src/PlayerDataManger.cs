@@ -86,10 +86,7 @@ public class PlayerDataManger : MonoBehaviour
                 }
             }
 
-            if (value != energy)
-            {
-                Save();
-            }
+            int oldEnergy = _energy;
 
             // Negative values clamp to 0 and values above maxEnergy clamp to 5.
             if (value >= 0)
@@ -104,6 +101,11 @@ public class PlayerDataManger : MonoBehaviour
             if (_energy > maxEnergy)
             {
                 _energy = maxEnergy;
+            }
+
+            if (value != oldEnergy)
+            {
+                Save();
             }
         }
     }
@@ -132,10 +134,7 @@ public class PlayerDataManger : MonoBehaviour
 
         set
         {
-            if (value != gold)
-            {
-                Save();
-            }
+            int oldGold = _gold;
 
             if (value >= 0)
             {
@@ -144,6 +143,11 @@ public class PlayerDataManger : MonoBehaviour
             else
             {
                 _gold = 0;
+            }
+
+            if (value != oldGold)
+            {
+                Save();
             }
         }
     }
@@ -157,10 +161,7 @@ public class PlayerDataManger : MonoBehaviour
 
         set
         {
-            if (value != diamond)
-            {
-                Save();
-            }
+            int oldDiamond = _diamond;
 
             if (value >= 0)
             {
@@ -169,6 +170,11 @@ public class PlayerDataManger : MonoBehaviour
             else
             {
                 _diamond = 0;
+            }
+
+            if (value != oldDiamond)
+            {
+                Save();
             }
         }
     }

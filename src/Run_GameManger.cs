@@ -183,8 +183,7 @@ public class Run_GameManger : Cyvotor_ComponentSingletonObject<Run_GameManger>
             SetGameStatus(GameStatus.GameOver);
         }
 
-        // The explicit Save writes the new gold total, since the gold setter saves before it
-        // assigns.
+        // The gold setter saves the new total itself; the explicit Save writes it once more.
         PlayerDataManger.inter.gold += gamingData.getGold;
         PlayerDataManger.inter.Save();
     }

@@ -77,6 +77,7 @@ public class Run_PlayerAnimator : MonoBehaviour
         player.onFalling += OnFalling;
         player.onGrounded += OnGrounded;
         player.onPropsGet += OnPropsGet;
+        player.onPropsEffectStop += OnPropsStop;
 
     }
 
@@ -215,9 +216,6 @@ public class Run_PlayerAnimator : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Not subscribed in Awake, so stopping a prop does not reach this method through events.
-    /// </summary>
     void OnPropsStop(Run_PropsType getType)
     {
         switch (getType)
