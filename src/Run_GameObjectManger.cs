@@ -143,7 +143,7 @@ public class Run_GameObjectManger : MonoBehaviour
         }
 		// The removal also prunes entries whose objects were destroyed, since those compare equal
 		// to null.
-		for (int i = 0; i < roadBackgrounds.Count; i++) 
+		for (int i = roadBackgrounds.Count - 1; i >= 0; i--) 
 		{
 			if (roadBackgrounds[i] == null) 
 			{
@@ -154,7 +154,7 @@ public class Run_GameObjectManger : MonoBehaviour
 				roadBackgrounds.RemoveAt(i);
 			}
 		}
-		for (int i = 0; i < obstacles.Count; i++) 
+		for (int i = obstacles.Count - 1; i >= 0; i--) 
 		{
 			if (obstacles[i] == null) 
 			{
@@ -165,7 +165,7 @@ public class Run_GameObjectManger : MonoBehaviour
 				obstacles.RemoveAt(i);
 			}
 		}
-		for (int i = 0; i < props.Count; i++) 
+		for (int i = props.Count - 1; i >= 0; i--) 
 		{
 			if (props[i] == null) 
 			{
