@@ -16,6 +16,14 @@ public static class GoogleMobileAd
 
     public static void Init() => initialized = true;
 
+    /// <summary>The stand-in's own: a test starts the SDK afresh, not initialised and with no
+    /// listeners.</summary>
+    public static void Reset()
+    {
+        initialized = IsInterstitialReady = false;
+        controller.OnInterstitialLoaded = controller.OnInterstitialOpened = controller.OnInterstitialClosed = null;
+    }
+
     public static void SetBannersUnitID(string android, string ios, string wp8) { }
 
     public static void SetInterstisialsUnitID(string android, string ios, string wp8) { }

@@ -13,6 +13,7 @@ public abstract class GameTest
     protected GameTest()
     {
         Host.Reset();
+        GoogleMobileAd.Reset();
         PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "game-tests-prefs.txt");
         PlayerPrefs.DeleteAll();
         Run_GameManger.startGame = false;
