@@ -111,7 +111,7 @@ public class GameScene
         effect.superManEffect = Effect("SupermanEffect", s.player.gameObject);
         effect.shadow = Child("Shadow", s.player.gameObject);
 
-        s.ai = Runner("AIPlayer", scene, new Vector3(0f, 0f, -6f));
+        s.ai = Runner("AIPlayer", scene, new Vector3(0f, 0f, -3.5f));
         s.ai.isAI = true;
         s.game.player = s.player;
         s.game.AIPlayer = s.ai.gameObject.AddComponent<Run_AIPlayer>();
@@ -121,9 +121,9 @@ public class GameScene
         camera.AddComponent<Animation>();
         s.camera = camera.AddComponent<Run_Camera>();
         s.camera.startView = Child("StartView", scene).transform;
-        s.camera.startView.position = new Vector3(0f, 5f, -8f);
+        s.camera.startView.position = new Vector3(0f, 3f, -8f);
         s.camera.startView.eulerAngles = new Vector3(20f, 0f, 0f);
-        s.camera.hight = 5f;
+        s.camera.hight = 3f;
         s.camera.distance = -8f;
         s.camera.angle = new Vector3(20f, 0f, 0f);
 

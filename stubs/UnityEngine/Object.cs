@@ -39,6 +39,9 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target) { }
 
+        /// <summary>Every live component of type T on an active object.</summary>
+        public static T[] FindObjectsOfType<T>() where T : Object => Host.Find<T>();
+
         public override string ToString() => name;
     }
 
