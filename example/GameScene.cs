@@ -63,6 +63,7 @@ public class GameScene
             Run_Props props = Make<Run_Props>(type.ToString(), holder);
             props.tag = "Props";
             props.propsType = type;
+            props.propsIcon = new Sprite();
             props.getAudio = new[] { Clip(type + "1"), Clip(type + "2"), Clip(type + "3") };
             Box(props.gameObject, new Vector3(0f, 0.75f, 0f), new Vector3(1.5f, 1.5f, 1.5f), true);
             s.prefabs[kind] = props;
