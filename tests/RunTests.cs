@@ -148,7 +148,7 @@ public class RunTests : SceneTest
         Press(KeyCode.S);
         Press(KeyCode.W);
         Assert.Equal(2f, controller.height);
-        Assert.Equal(new Vector3(0f, 1f, 0f).y, controller.center.y);
+        Assert.Equal(1f, controller.center.y);
     }
 
     [Fact]

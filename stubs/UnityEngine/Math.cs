@@ -57,8 +57,6 @@ namespace UnityEngine
         public Vector2(float x, float y) { this.x = x; this.y = y; }
 
         public static Vector2 zero => new Vector2(0f, 0f);
-
-        public override string ToString() => $"({x:F2}, {y:F2})";
     }
 
     public struct Quaternion
@@ -115,8 +113,6 @@ namespace UnityEngine
 
         public static Quaternion operator *(Quaternion a, Quaternion b) => From(a.Num * b.Num);
         public static Vector3 operator *(Quaternion q, Vector3 v) => Vector3.From(SN.Vector3.Transform(v.Num, q.Num));
-
-        public override string ToString() => eulerAngles.ToString();
     }
 
     public static class Mathf

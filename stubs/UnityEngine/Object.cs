@@ -41,8 +41,6 @@ namespace UnityEngine
 
         /// <summary>Every live component of type T on an active object.</summary>
         public static T[] FindObjectsOfType<T>() where T : Object => Host.Find<T>();
-
-        public override string ToString() => name;
     }
 
     public sealed class GameObject : Object
