@@ -829,12 +829,12 @@ public class Run_Player : MonoBehaviour
                 // from.
                 if (moveDirection.x < 0f)
                 {
-                    LaneChange(false);
+                    LaneChange(isOperationReversed);
                     hitForce = true;
                 }
                 if (moveDirection.x > 0f)
                 {
-                    LaneChange(true);
+                    LaneChange(!isOperationReversed);
                     hitForce = true;
                 } 
                 if (moveDirection.z > 0f)

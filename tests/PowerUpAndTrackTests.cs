@@ -65,13 +65,17 @@ public class PowerUpAndTrackTests : SceneTest
     }
 
     [Fact]
-    public void OperationReversedSwapsLeftAndRight()
+    public void OperationReversedSwapsLeftAndRightButASideHitStillPushesBack()
     {
-        Play("", "R@0,2", "");
+        Play("", "R@0,2", "B@0,8", "");
         RunTo(14f);
         Press(KeyCode.A);
         Host.Run(1f);
         Assert.Equal(4f, At.x);
+        RunTo(33f);
+        Press(KeyCode.D);
+        Host.Run(1f);
+        Assert.Equal((4f, Run_GameManger.GameStatus.Gaming), (At.x, s.game.gameStatus));
     }
 
     [Fact]
