@@ -259,7 +259,13 @@ public class PlayerDataManger : MonoBehaviour
 
         if (rank > 0 && rank <= _rankScore.Length)
         {
-            // Only the beaten slot is overwritten; the lower slots keep their scores.
+            // The beaten slot and those below it move down one place; the last score drops out.
+            for (int i = _rankScore.Length - 1; i >= rank; i--)
+            {
+                _rankScore[i] = _rankScore[i - 1];
+                PlayerPrefs.SetInt("PlayerRank" + (i + 1), _rankScore[i]);
+            }
+
             _rankScore[rank - 1] = score;
 
             PlayerPrefs.SetInt("PlayerRank" + rank, score);

@@ -62,7 +62,7 @@ public class PlayerDataTests : GameTest
     }
 
     [Fact]
-    public void RankNeedsAStrictlyHigherScoreAndSavingOverwritesOnlyTheBeatenSlot()
+    public void RankNeedsAStrictlyHigherScoreAndSavingMovesTheLowerScoresDown()
     {
         PlayerPrefs.SetInt("PlayerRank1", 500);
         PlayerPrefs.SetInt("PlayerRank2", 300);
@@ -73,8 +73,8 @@ public class PlayerDataTests : GameTest
 
         data.SaveRankScore(100);
         data.SaveRankScore(400);
-        Assert.Equal(new[] { 500, 400, 100 }, data.rankScore);
-        Assert.Equal(400, PlayerPrefs.GetInt("PlayerRank2"));
+        Assert.Equal(new[] { 500, 400, 300 }, data.rankScore);
+        Assert.Equal(300, PlayerPrefs.GetInt("PlayerRank3"));
         Assert.Equal(500, new Run_GamingData().GetRankingScore(1));
         Assert.Equal(400, new Run_GamingData().GetRankingScore(2));
     }
