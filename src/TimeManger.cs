@@ -76,8 +76,8 @@ public class TimeManger : MonoBehaviour {
 		}
 		lastCloseAppTime = DateTime.Parse(timeString);
 		
-		TimeSpan ts1 = new TimeSpan(DateTime.Now.Ticks);
-		TimeSpan ts2 = new TimeSpan(lastCloseAppTime.Ticks);
+		TimeSpan ts1 = new TimeSpan(DateTime.Now.Date.Ticks);
+		TimeSpan ts2 = new TimeSpan(lastCloseAppTime.Date.Ticks);
 		TimeSpan ts3 = ts1.Subtract(ts2);
 		if(ts3.TotalDays > 0){
 			_isNewDay = true;
@@ -95,7 +95,7 @@ public class TimeManger : MonoBehaviour {
 	}
 	
 	void Save(){
-		PlayerPrefs.SetString("LastCloseAppTime",DateTime.Now.ToLongTimeString());
+		PlayerPrefs.SetString("LastCloseAppTime",DateTime.Now.ToString());
 	}
 	
 	// Use this for initialization

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -102,12 +103,20 @@ public class PlayerDataTests : GameTest
     }
 
     [Fact]
-    public void CloseTimeIsSavedOnPause()
+    public void CloseTimeIsSavedWithItsDateOnPauseAndOnlyAnEarlierDayIsANewDay()
     {
+        typeof(TimeManger).GetField("_isNewDay", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        PlayerPrefs.SetString("LastCloseAppTime", DateTime.Today.ToString());
         TimeManger.inter.Init();
+        Assert.False(TimeManger.isNewDay);
         Assert.Equal("", PlayerPrefs.GetString("LastCloseAppTime"));
         Host.Raise("OnApplicationPause", true);
-        Assert.NotEqual("", PlayerPrefs.GetString("LastCloseAppTime"));
+        Assert.StartsWith(DateTime.Today.ToShortDateString(), PlayerPrefs.GetString("LastCloseAppTime"));
+
+        Host.Reset();
+        PlayerPrefs.SetString("LastCloseAppTime", DateTime.Now.AddDays(-1).ToString());
+        TimeManger.inter.Init();
+        Assert.True(TimeManger.isNewDay);
     }
 
     [Fact]
