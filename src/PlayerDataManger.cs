@@ -287,8 +287,8 @@ public class PlayerDataManger : MonoBehaviour
     // 每帧体力检测
     void Update()
     {
-        // Integer division drops the remainder, and the timer reset discards it. A span of 4000
-        // adds 2 points and loses 400.
+        // Integer division counts whole refill spans, and the clock restarts with the remainder
+        // kept. A span of 4000 adds 2 points and leaves 400 towards the next.
         if (inter.energy < maxEnergy && TimeManger.inter.getLastEnergyTimeSpace > getEnergyTime)
         {
             _energy += TimeManger.inter.getLastEnergyTimeSpace / getEnergyTime;
@@ -298,7 +298,7 @@ public class PlayerDataManger : MonoBehaviour
                 _energy = maxEnergy;
             }
 
-            TimeManger.SaveGetEnergyTime();
+            TimeManger.SaveGetEnergyTime(TimeManger.inter.getLastEnergyTimeSpace % getEnergyTime);
             Save();
         }
     }

@@ -146,10 +146,11 @@ public class TimeManger : MonoBehaviour {
 	#endregion 
 	
 	/// <summary>
-	/// Static, so energy code can restart the refill clock without the instance.
+	/// Static, so energy code can restart the refill clock without the instance. keepSeconds
+	/// back-dates the restart by the seconds already counted towards the next point.
 	/// </summary>
-	public static void SaveGetEnergyTime(){
-		lastGetEnergyTime = DateTime.Now;
+	public static void SaveGetEnergyTime(int keepSeconds = 0){
+		lastGetEnergyTime = DateTime.Now.AddSeconds(-keepSeconds);
 		PlayerPrefs.SetString("LastGetEnergyTime", lastGetEnergyTime.ToString());
 	}
 }

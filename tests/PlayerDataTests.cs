@@ -50,14 +50,14 @@ public class PlayerDataTests : GameTest
     }
 
     [Fact]
-    public void RefillAddsOneEnergyPer1800SecondsAndRestartsTheClock()
+    public void RefillAddsOneEnergyPer1800SecondsAndRestartsTheClockWithTheRemainder()
     {
         PlayerDataManger.inter.energy = 1;
         SetEnergyClock(3700);
         TimeManger.inter.Init();
         Host.Step(Frame);
         Assert.Equal(3, PlayerDataManger.inter.energy);
-        Assert.InRange(TimeManger.inter.getLastEnergyTimeSpace, 0, 1);
+        Assert.InRange(TimeManger.inter.getLastEnergyTimeSpace, 100, 101);
         Host.Step(Frame);
         Assert.Equal(3, PlayerDataManger.inter.energy);
     }
