@@ -12,7 +12,7 @@ public class Run_AIPlayer : MonoBehaviour
     {
         playerAnimator = GetComponent<Run_PlayerAnimator>();
         // Run_GameManger's Awake must have set its instance before this Start runs.
-        Cyvotor_ComponentSingletonObject<Run_GameManger>.instance.getPlayer.onJump += OnJump;
+        Run_GameManger.instance.getPlayer.onJump += OnJump;
     }
 
     void Update()

@@ -24,7 +24,7 @@ public class Run_Camera : Cyvotor_ComponentSingletonObject<Run_Camera>
     void Start()
     {
         animation = GetComponent<Animation>();
-        player = Cyvotor_ComponentSingletonObject<Run_GameManger>.instance.player;
+        player = Run_GameManger.instance.player;
         // The camera begins at the startView pose and eases from there once play starts.
         transform.position = startView.position;
         transform.eulerAngles = startView.eulerAngles;
@@ -36,7 +36,7 @@ public class Run_Camera : Cyvotor_ComponentSingletonObject<Run_Camera>
     // 相机根据主角的状态执行对应操作
     void LateUpdate()
     {
-        Run_GameManger game = Cyvotor_ComponentSingletonObject<Run_GameManger>.instance;
+        Run_GameManger game = Run_GameManger.instance;
         switch (game.gameStatus)
         {
             case Run_GameManger.GameStatus.Wait:

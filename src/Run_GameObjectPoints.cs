@@ -44,10 +44,10 @@ public class Run_GameObjectPoints : MonoBehaviour
         {
             // Pieces stay still in Wait and StartGame, and they move in every later status, game
             // over included.
-            if (Cyvotor_ComponentSingletonObject<Run_GameManger>.instance.gameStatus != Run_GameManger.GameStatus.Wait &&
-                Cyvotor_ComponentSingletonObject<Run_GameManger>.instance.gameStatus != Run_GameManger.GameStatus.StartGame)
+            if (Run_GameManger.instance.gameStatus != Run_GameManger.GameStatus.Wait &&
+                Run_GameManger.instance.gameStatus != Run_GameManger.GameStatus.StartGame)
             {
-                float moveDis = transform.position.z - Cyvotor_ComponentSingletonObject<Run_GameManger>.instance.getPlayer.transform.position.z;
+                float moveDis = transform.position.z - Run_GameManger.instance.getPlayer.transform.position.z;
 
                 // A piece starts moving once it is within startMoveDis ahead of the player. Moving
                 // toward the player keeps it within, so it never stops.
@@ -92,7 +92,7 @@ public class Run_GameObjectPoints : MonoBehaviour
             float r = Random.Range(0f, 1f);
             if (r < 0.04f)
             {
-                Run_Props pro = Cyvotor_ComponentSingletonObject<Run_GameManger>.instance.gameObjectManger.GetRandomProps();
+                Run_Props pro = Run_GameManger.instance.gameObjectManger.GetRandomProps();
 
                 if (pro != null)
                 {

@@ -31,7 +31,7 @@ public class Run_LoadRoad : MonoBehaviour {
         {
             float endZ = startRoad.startPoints.z;
 
-            float distance = endZ - Cyvotor_ComponentSingletonObject<Run_GameManger>.instance.getPlayer.transform.position.z;
+            float distance = endZ - Run_GameManger.instance.getPlayer.transform.position.z;
 
             // When the player is within 50 units of where the newest road starts, the next piece
             // is spawned so the track is always built ahead.
@@ -43,7 +43,7 @@ public class Run_LoadRoad : MonoBehaviour {
 
         if (endRoad != null)
         {
-            float nowZ = Cyvotor_ComponentSingletonObject<Run_GameManger>.instance.getPlayer.transform.position.z;
+            float nowZ = Run_GameManger.instance.getPlayer.transform.position.z;
 
             float endZ = endRoad.endPoints.z;
 

@@ -197,7 +197,7 @@ public class Run_Player : MonoBehaviour
         }
         // Wait applies only gravity, StartGame adds forward motion without input, Gaming runs full
         // control, and GameOver stops all movement.
-        switch (Cyvotor_ComponentSingletonObject<Run_GameManger>.instance.gameStatus)
+        switch (Run_GameManger.instance.gameStatus)
         {
             case Run_GameManger.GameStatus.Wait:
                 Gravity();
@@ -664,7 +664,7 @@ public class Run_Player : MonoBehaviour
         {
             case Run_PropsType.Gold:
                 // Gold is counted and not added to the list of timed effects.
-                Cyvotor_ComponentSingletonObject<Run_GameManger>.instance.getGamingData.getGold += 1;
+                Run_GameManger.instance.getGamingData.getGold += 1;
                 break;
             case Run_PropsType.Magnet:
                 playerAnimator.PlayMagnet();
@@ -846,7 +846,7 @@ public class Run_Player : MonoBehaviour
                     {
                         playerAnimator.Play(Run_PlayerAnimator.AnimationType.death);
 
-                        Cyvotor_ComponentSingletonObject<Run_GameManger>.instance.GameOver();
+                        Run_GameManger.instance.GameOver();
                         SetPlayerStatus(PlayerStatus.Death);
                         hitForce = true;
                     }

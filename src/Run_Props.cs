@@ -39,13 +39,13 @@ public class Run_Props : Run_GameObject{
 	void Update () {
 		switch(propsType){
 		case Run_PropsType.Magnet:
-			if(Cyvotor_ComponentSingletonObject<Run_GameManger>.instance.getPlayer.isMagnet){
-				float length = transform.position.z - Cyvotor_ComponentSingletonObject<Run_GameManger>.instance.getPlayer.transform.position.z ;
+			if(Run_GameManger.instance.getPlayer.isMagnet){
+				float length = transform.position.z - Run_GameManger.instance.getPlayer.transform.position.z ;
 		
 				// Only props 0 to 10 units ahead of the player along z are pulled. Each frame
 				// closes 10 × deltaTime of the gap.
 				if(length < 10 && length >= 0){
-					transform.position += ( Cyvotor_ComponentSingletonObject<Run_GameManger>.instance.getPlayer.transform.position - transform.position ) * 10.0f * Time.deltaTime ;
+					transform.position += ( Run_GameManger.instance.getPlayer.transform.position - transform.position ) * 10.0f * Time.deltaTime ;
 				}
 			}
 			break;
