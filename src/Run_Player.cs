@@ -108,7 +108,7 @@ public class Run_Player : MonoBehaviour
     private Vector2 mouseButtonDownPos = Vector2.zero;    /// 鼠标按下位置
     private bool playerInputing = false;                  /// 玩家正在输入操作
 
-    private LaneChangeData curLaneChaneData;             /// 当前跑道数据
+    private LaneChangeData curLaneChangeData;            /// 当前跑道数据
 
     private List<LaneChangeData> laneChangeData = new List<LaneChangeData>();  /// 跑道数据
     private List<PropActivate> propActivate = new List<PropActivate>();        // 玩家道具效果
@@ -354,23 +354,20 @@ public class Run_Player : MonoBehaviour
     /// </summary>
     void Fly()
     {
-        float amount = 7f * Time.deltaTime;
-        int direction = 1;
-        float targetHeight = flyHeight;
-        float moveAmount = direction * amount;
+        float moveAmount = 7f * Time.deltaTime;
         // Rises 7 units per second until it reaches flyHeight, then the player is snapped to
         // exactly that height.
         float nowY = transform.position.y + moveAmount;
 
-        bool remainder = false;
-        if (nowY >= targetHeight)
+        bool arrived = false;
+        if (nowY >= flyHeight)
         {
-            remainder = true;
+            arrived = true;
         }
 
-        if (remainder)
+        if (arrived)
         {
-            transform.position = new Vector3(transform.position.x, targetHeight, transform.position.z);
+            transform.position = new Vector3(transform.position.x, flyHeight, transform.position.z);
         }
         else
         {
@@ -462,10 +459,10 @@ public class Run_Player : MonoBehaviour
             return;
         }
 
-        if (curLaneChaneData != laneChangeData[0])
+        if (curLaneChangeData != laneChangeData[0])
         {
             /// 如果当前移动与变道数据不同
-            curLaneChaneData = laneChangeData[0];
+            curLaneChangeData = laneChangeData[0];
             if (onLaneChangeStart != null)
             {
                 onLaneChangeStart();
@@ -475,32 +472,32 @@ public class Run_Player : MonoBehaviour
         // Sidestep speed is 7 units per second toward lane center currentRoadID * roadWidth; lanes
         // are -1, 0 and 1, so with width 4 the centers are at -4, 0 and 4.
         float amount = 7f * Time.deltaTime;
-        int direction = curLaneChaneData.leftMove ? -1 : 1;
+        int direction = curLaneChangeData.leftMove ? -1 : 1;
         float targetX = currentRoadID * roadWidth;
         float moveAmount = direction * amount;
         float nowX = transform.position.x + moveAmount;
 
-        bool remainder = false;
-        if (curLaneChaneData.leftMove)
+        bool arrived = false;
+        if (curLaneChangeData.leftMove)
         {
             if (nowX <= targetX)
             {
-                remainder = true;
+                arrived = true;
             }
         }
         else
         {
             if (nowX >= targetX)
             {
-                remainder = true;
+                arrived = true;
             }
         }
 
         // On overshoot the player snaps to the lane center and the queued lane change is finished.
-        if (remainder)
+        if (arrived)
         {
-            laneChangeData.Remove(curLaneChaneData);
-            curLaneChaneData = null;
+            laneChangeData.Remove(curLaneChangeData);
+            curLaneChangeData = null;
             transform.position = new Vector3(targetX, transform.position.y, transform.position.z);
             if (onLaneChangeEnd != null)
             {
@@ -824,20 +821,19 @@ public class Run_Player : MonoBehaviour
 
                 bool hitForce = false;
 
-                Vector3 moveDirection = hit.moveDirection;
                 // Hitting an obstacle from the side pushes the player back into the lane they came
                 // from.
-                if (moveDirection.x < 0f)
+                if (hit.moveDirection.x < 0f)
                 {
                     LaneChange(isOperationReversed);
                     hitForce = true;
                 }
-                if (moveDirection.x > 0f)
+                if (hit.moveDirection.x > 0f)
                 {
                     LaneChange(!isOperationReversed);
                     hitForce = true;
                 } 
-                if (moveDirection.z > 0f)
+                if (hit.moveDirection.z > 0f)
                 {
                     float angle = Vector3.Angle(Vector3.back, hit.normal.normalized);
                     // Only a head-on hit, with the obstacle face normal within 10 degrees of
