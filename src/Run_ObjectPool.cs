@@ -55,7 +55,7 @@ public class Run_ObjectPool : MonoBehaviour {
     /// </summary>
     public Run_GameObject AddObject(Run_GameObject obj, Transform parent,Vector3 position,Quaternion quaternion)
     {
-        Run_GameObject gameObject=null;
+        Run_GameObject result=null;
         // In edit mode pooling is skipped and a fresh copy is made each time, matching HideObject,
         // which destroys immediately in edit mode.
         if (Application.isEditor&&!Application.isPlaying)
@@ -65,7 +65,7 @@ public class Run_ObjectPool : MonoBehaviour {
             go.transform.localPosition = position;
             go.transform.rotation = quaternion;
             go.transform.localScale = Vector3.one; 
-            gameObject = go.GetComponent<Run_GameObject>();
+            result = go.GetComponent<Run_GameObject>();
         }
         else
         {
@@ -88,19 +88,19 @@ public class Run_ObjectPool : MonoBehaviour {
             }
 
             // Takes the last entry so that removal from the end of the list is cheap.
-            gameObject = assetList[assetList.Count - 1];
+            result = assetList[assetList.Count - 1];
 
-            assetList.Remove(gameObject);
+            assetList.Remove(result);
 
-            gameObject.gameObject.SetActive(true);
-            gameObject.transform.parent = parent;
+            result.gameObject.SetActive(true);
+            result.transform.parent = parent;
             // Position is local to the parent but rotation is in world space.
-            gameObject.transform.localScale = Vector3.one;
-            gameObject.transform.localPosition = position;
-            gameObject.transform.rotation = quaternion;
+            result.transform.localScale = Vector3.one;
+            result.transform.localPosition = position;
+            result.transform.rotation = quaternion;
         }
 
-        return gameObject;
+        return result;
     }
 
     /// <summary>
