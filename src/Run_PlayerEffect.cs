@@ -19,10 +19,10 @@ public class Run_PlayerEffect : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		player = GetComponent<Run_Player>();
-		player.onGrounded	+= new Run_Player.OnGrounded(OnGrounded);
-		player.onHit		+= new Run_Player.OnHit(OnHit);
-		player.onPropsGet	+= new Run_Player.OnPropsGet(OnPropsGet);
-		player.onPropsEffectStop	+= new Run_Player.OnPropsEffectStop(OnPropsStop);
+		player.onGrounded	+= OnGrounded;
+		player.onHit		+= OnHit;
+		player.onPropsGet	+= OnPropsGet;
+		player.onPropsEffectStop	+= OnPropsStop;
 	}
 	
 	// Update is called once per frame
