@@ -18,7 +18,7 @@ public class ADManger : MonoBehaviour {
 	static string unityAdsIosID = "YOUR_UNITY_ADS_IOS_ID";
 	
 	static System.DateTime showDate = new System.DateTime(2014, 8, 18);
-	static int cpTo = 0;
+	static int cpShowCount = 0;
 	
 	#endregion
 	
@@ -46,10 +46,8 @@ public class ADManger : MonoBehaviour {
 	
 	public static string getAdmobBannerId{
 		get{
-			string result = string.Empty;
 			// Always returns the Android banner ID, whatever the platform.
-			result  = androidBanner;
-			return result;
+			return androidBanner;
 		}
 	}
 	
@@ -114,9 +112,9 @@ public class ADManger : MonoBehaviour {
 			if(GoogleMobileAd.IsInterstitialReady){
 				GoogleMobileAd.ShowInterstitialAd();
 			}
-			else if(ZyManager.isPopWindowDataLoaded() && cpTo < 3){
+			else if(ZyManager.isPopWindowDataLoaded() && cpShowCount < 3){
 					ZyManager.showFullCp();
-					cpTo ++;
+					cpShowCount ++;
 			}
 			// A new load is requested after every attempt, whether or not anything was shown.
 			GoogleMobileAd.LoadInterstitialAd();
