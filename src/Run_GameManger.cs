@@ -156,7 +156,7 @@ public class Run_GameManger : Cyvotor_ComponentSingletonObject<Run_GameManger>
         Debug.Log("GameOver");
     }
 
-    System.Collections.IEnumerator ToGameOver()
+    IEnumerator ToGameOver()
     {
         yield return new WaitForSeconds(2);
 

@@ -77,7 +77,7 @@ public class Run_RoadManger : MonoBehaviour {
 	
 	#endregion
 	
-	#region void get
+	#region get func
 	
 	public Run_Road GetStartRoad(int index){
 		if(index < startRoadsCount){
