@@ -33,10 +33,7 @@ public class TimeManger : MonoBehaviour {
 	/// </summary>
 	public int getLastEnergyTimeSpace{
 		get{
-			TimeSpan ts1 = new TimeSpan(DateTime.Now.Ticks);
-			TimeSpan ts2 = new TimeSpan(lastGetEnergyTime.Ticks);
-			TimeSpan ts3 = ts1.Subtract(ts2);
-			return (int)ts3.TotalSeconds;
+			return (int)(DateTime.Now - lastGetEnergyTime).TotalSeconds;
 		}
 	}
 	
@@ -76,10 +73,7 @@ public class TimeManger : MonoBehaviour {
 		}
 		lastCloseAppTime = DateTime.Parse(timeString);
 		
-		TimeSpan ts1 = new TimeSpan(DateTime.Now.Date.Ticks);
-		TimeSpan ts2 = new TimeSpan(lastCloseAppTime.Date.Ticks);
-		TimeSpan ts3 = ts1.Subtract(ts2);
-		if(ts3.TotalDays > 0){
+		if((DateTime.Now.Date - lastCloseAppTime.Date).TotalDays > 0){
 			_isNewDay = true;
 		}
 		
