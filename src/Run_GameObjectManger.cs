@@ -54,8 +54,7 @@ public class Run_GameObjectManger : MonoBehaviour
             List<Run_GameObject> obj = new List<Run_GameObject>();
             for (int i = 0; i < getRoadBackgrounds.Count; i++)
             {
-                Run_GameObject go = roadBackgrounds[i];
-                obj.Add(go);
+                obj.Add(roadBackgrounds[i]);
             }
             return obj;
         }
@@ -68,8 +67,7 @@ public class Run_GameObjectManger : MonoBehaviour
             List<Run_GameObject> obj = new List<Run_GameObject>();
             for (int i = 0; i < getObstacles.Count; i++)
             {
-                Run_GameObject go = obstacles[i];
-                obj.Add(go);
+                obj.Add(obstacles[i]);
             }
             return obj;
         }
@@ -82,8 +80,7 @@ public class Run_GameObjectManger : MonoBehaviour
             List<Run_GameObject> obj = new List<Run_GameObject>();
             for (int i = 0; i < getProps.Count; i++)
             {
-                Run_GameObject go = props[i];
-                obj.Add(go);
+                obj.Add(props[i]);
             }
             return obj;
         }
