@@ -79,8 +79,7 @@ public class Run_Camera : Cyvotor_ComponentSingletonObject<Run_Camera>
         currentX += (playerPos.x - transform.position.x) * Time.deltaTime * 7;
 
         // 相机移动
-        playerPos = new Vector3(currentX, currentY, playerPos.z + distance);
-        transform.position = playerPos;
+        transform.position = new Vector3(currentX, currentY, playerPos.z + distance);
 
         // 视图方向角
         if (transform.eulerAngles.y > 0.2f || transform.eulerAngles.y < -0.2f)
