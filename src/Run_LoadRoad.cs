@@ -68,23 +68,23 @@ public class Run_LoadRoad : MonoBehaviour {
     /// </summary>
     Run_Road AddRoad(Run_Road assetRoad)
     {
-        InSceneRoad inSceneRoad = new InSceneRoad();
-        inSceneRoad.assetRoad = assetRoad;
+        InSceneRoad sceneRoad = new InSceneRoad();
+        sceneRoad.assetRoad = assetRoad;
         GameObject go = GameObject.Instantiate(assetRoad.gameObject, Vector3.zero, Quaternion.identity) as GameObject;
         go.name = assetRoad.name;
         Run_Road road = go.GetComponent<Run_Road>();
-        inSceneRoad.road = road;
+        sceneRoad.road = road;
         // Each new road is bridged onto the previous one; only the first road gets a fixed start
         // position.
-        if (this.inSceneRoad.Count > 0)
+        if (inSceneRoad.Count > 0)
         {
-            road.Bridge(this.inSceneRoad[this.inSceneRoad.Count - 1].road);
+            road.Bridge(inSceneRoad[inSceneRoad.Count - 1].road);
         }else
         {
             road.transform.position = new Vector3(0f, 0f, -4.5f);
         }
         road.Init(loadValue);
-        this.inSceneRoad.Add(inSceneRoad);
+        inSceneRoad.Add(sceneRoad);
 
         // Each added road gets a value 0.15 higher than the last, e.g. the third road gets the
         // starting value plus 0.30.
