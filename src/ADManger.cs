@@ -38,9 +38,7 @@ public class ADManger : MonoBehaviour {
 
 			// Scales banner height to a 1920-pixel-tall reference: a 100 px banner on a 960 px
 			// screen gives 200.
-			int result = inter.banner1.height * 1920 / Screen.height;
-			
-			return result;
+			return inter.banner1.height * 1920 / Screen.height;
 		}
 	}
 	
