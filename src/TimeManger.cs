@@ -73,7 +73,7 @@ public class TimeManger : MonoBehaviour {
 		}
 		lastCloseAppTime = DateTime.Parse(timeString);
 		
-		if((DateTime.Now.Date - lastCloseAppTime.Date).TotalDays > 0){
+		if(lastCloseAppTime.Date < DateTime.Now.Date){
 			_isNewDay = true;
 		}
 		
