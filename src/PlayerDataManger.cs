@@ -291,14 +291,15 @@ public class PlayerDataManger : MonoBehaviour
         // kept. A span of 4000 adds 2 points and leaves 400 towards the next.
         if (inter.energy < maxEnergy && TimeManger.inter.getLastEnergyTimeSpace > getEnergyTime)
         {
-            _energy += TimeManger.inter.getLastEnergyTimeSpace / getEnergyTime;
+            int timeSpace = TimeManger.inter.getLastEnergyTimeSpace;
+            _energy += timeSpace / getEnergyTime;
 
             if (_energy > maxEnergy)
             {
                 _energy = maxEnergy;
             }
 
-            TimeManger.SaveGetEnergyTime(TimeManger.inter.getLastEnergyTimeSpace % getEnergyTime);
+            TimeManger.SaveGetEnergyTime(timeSpace % getEnergyTime);
             Save();
         }
     }
